@@ -1,0 +1,7 @@
+namespace PrinterServerCore
+{
+	/// <summary>
+	/// Summary description for SyncHandler.
+	/// </summary>
+	public delegate void SyncEventHandler(object sender, SyncEventArgs e);
+}
