@@ -2,7 +2,7 @@ STUBS = stubs/phpntcore.dll stubs/Bonjourhelper.dll
 export LD_LIBRARY_PATH := $(CURDIR)/stubs
 
 stubs/%.dll: stubs/stubs.c
-	gcc -shared -fPIC -o $@ $< -lpthread
+	gcc -shared -fPIC -o $@ $<
 
 test: $(STUBS)
 	PHPNT_SPOOL=$$(mktemp -u) dotnet test tests

@@ -1,16 +1,15 @@
-/* Stand-in for phpntcore.dll (the virtual printer's engine, reporting each file put into $PHPNT_SPOOL as printed)
-   and for Bonjourhelper.dll (prints the service it would publish). */
+/* Stand-in for phpntcore.dll (the print engine: a file put into $PHPNT_SPOOL is printed)
+   and Bonjourhelper.dll (prints what it would publish). */
 #include <dirent.h>
 #include <iconv.h>
 #include <pthread.h>
-#include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <sys/stat.h>
 #include <unistd.h>
 
-typedef struct { int msgType; char *msgText; unsigned jobId; char *path; char *docName; uint64_t fileSize; } DocStatusMsg;
+typedef struct { int msgType; char *msgText; unsigned jobId; char *path; char *docName; unsigned long long fileSize; } DocStatusMsg;
 typedef void (*DocStatusCallback)(DocStatusMsg *msg, void *param);
 typedef struct { DocStatusCallback cb; void *param; const char *dir; volatile int run; unsigned jobId; pthread_t thread; } PrintServer;
 
@@ -42,9 +41,8 @@ static void *poll_spool(void *p)
 		DIR *d = opendir(s->dir);
 		for (struct dirent *e; d && (e = readdir(d));)
 		{
-			size_t n = strlen(e->d_name);
 			snprintf(from, sizeof from, "%s/%s", s->dir, e->d_name);
-			if ((n > 4 && !strcmp(e->d_name + n - 4, ".prn")) || stat(from, &st) || !S_ISREG(st.st_mode))
+			if (strstr(e->d_name, ".prn") || stat(from, &st) || !S_ISREG(st.st_mode))
 				continue;
 			snprintf(to, sizeof to, "%s.%u.prn", from, ++s->jobId);
 			snprintf(text, sizeof text, "%s printed", e->d_name);
@@ -66,7 +64,7 @@ void *CreatePrintServer(DocStatusCallback cb, void *param)
 		report(cb, param, (DocStatusMsg){ 2, utf16("PHPNT_SPOOL names no folder") });
 		return NULL;
 	}
-	PrintServer *s = calloc(1, sizeof *s);
+	PrintServer *s = malloc(sizeof *s);
 	*s = (PrintServer){ cb, param, dir, 1 };
 	pthread_create(&s->thread, NULL, poll_spool, s);
 	return s;
@@ -81,7 +79,7 @@ void ClosePrintServer(PrintServer *s)
 
 int RegisterService(const char *name, const char *type, const char *domain, unsigned port)
 {
-	printf("Bonjour: %s.%s%s on port %u\n", name, type, domain, port);
+	printf("Bonjour: %s.%s.%s on port %u\n", name, type, domain, port);
 	fflush(stdout);
 	return 1;
 }

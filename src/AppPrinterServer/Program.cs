@@ -7,7 +7,7 @@ namespace AppPrinterServer
 	{
 		public static void Main()
 		{
-			DaemonMain daemon = new DaemonMain();
+			DaemonMain daemon = new DaemonMain(9400);
 			DelegateStatusEvent status = (msg, err) => Console.WriteLine(err + ": " + msg);
 			DelegateSyncEvent sync = (jobId, file, percent) => Console.WriteLine(jobId + " " + file + " " + percent + "%");
 			daemon.StatusEvent += (sender, e) => status(e.msg, e.err);
