@@ -8,13 +8,13 @@ namespace NetworkCore
 	public class Bonjour
 	{
 		[DllImport("Bonjourhelper.dll")]
-		static extern bool  RegisterService(IntPtr name, IntPtr type, IntPtr domain, uint port);
+		static extern bool  RegisterService(string name, string type, string domain, uint port);
 
 		public static void Register(string domain, string type, string name, uint port)
 		{
-			// Each string is copied to unmanaged ANSI memory before the call, and the returned
-			// result is ignored.
-			RegisterService(Marshal.StringToHGlobalAnsi(name), Marshal.StringToHGlobalAnsi(type), Marshal.StringToHGlobalAnsi(domain), port);
+			// Each string is copied to unmanaged ANSI memory for the call and freed after it, and
+			// the returned result is ignored.
+			RegisterService(name, type, domain, port);
 		}
 	}
 }

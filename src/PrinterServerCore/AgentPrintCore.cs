@@ -12,6 +12,7 @@ namespace PrinterServerCore
 		private static extern void ClosePrintServer(IntPtr hPrint);
 
 		private IntPtr mPrint = new IntPtr(0);
+		private GCHandle mHandle;
 		
 		public DaemonMain mDaemon;
 		/// <summary>
@@ -28,8 +29,8 @@ namespace PrinterServerCore
 		public void Start()
 		{
 			// The handle lets the static callback recover this instance from the param pointer.
-			GCHandle ptr = GCHandle.Alloc(this);
-			mPrint = AgentPrintCore.CreatePrintServer(mCallback, GCHandle.ToIntPtr(ptr));
+			mHandle = GCHandle.Alloc(this);
+			mPrint = AgentPrintCore.CreatePrintServer(mCallback, GCHandle.ToIntPtr(mHandle));
 		}
 
 		public unsafe void Stop()
@@ -38,6 +39,7 @@ namespace PrinterServerCore
 			{
 				AgentPrintCore.ClosePrintServer(mPrint);
 			}
+			mHandle.Free();
 		}
 
 		protected enum eMsgType
