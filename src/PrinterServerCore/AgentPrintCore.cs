@@ -11,7 +11,7 @@ namespace PrinterServerCore
 		[DllImport("phpntcore.dll")]
 		private static extern void ClosePrintServer(IntPtr hPrint);
 
-		private IntPtr mPrint = new IntPtr(0);
+		private IntPtr mPrint = IntPtr.Zero;
 		private GCHandle mHandle;
 		
 		public DaemonMain mDaemon;
@@ -33,9 +33,9 @@ namespace PrinterServerCore
 			mPrint = AgentPrintCore.CreatePrintServer(mCallback, GCHandle.ToIntPtr(mHandle));
 		}
 
-		public unsafe void Stop()
+		public void Stop()
 		{
-			if ((void *)mPrint != null)
+			if (mPrint != IntPtr.Zero)
 			{
 				AgentPrintCore.ClosePrintServer(mPrint);
 			}
