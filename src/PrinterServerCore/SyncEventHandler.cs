@@ -1,7 +1,7 @@
 namespace PrinterServerCore
 {
 	/// <summary>
-	/// Summary description for SyncHandler.
+	/// Summary description for SyncEventHandler.
 	/// </summary>
 	public delegate void SyncEventHandler(object sender, SyncEventArgs e);
 }
