@@ -1,6 +1,5 @@
 namespace NetworkCore
 {
-	using System;
 	using System.Runtime.InteropServices;
 	/// <summary>
 	/// 实现 Bonjour 服务注册发布
